@@ -1,12 +1,9 @@
-// Stand-in for the Unity engine's scenes, UI and TextMeshPro: only the members src/ and example/ use.
+// Stand-in for Unity's scenes, UI and TextMeshPro.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex;
-    }
+    public record struct Scene(int buildIndex);
 
-    // Build order: Menu is 0, Game is 1. A load takes effect at the end of the frame.
+    // A load takes effect at the end of the frame.
     public static class SceneManager
     {
         public static string[] names = { "Menu", "Game" };

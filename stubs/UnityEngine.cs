@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: only the members src/ calls, plus the frame loop that example/ runs.
+// Stand-in for the Unity engine: what src/ calls, and the frame loop.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,11 +23,10 @@ public class Object
         copy.components.ForEach(c => c.gameObject = copy);
         copy.transform.position = position;
         Engine.scene.Add(copy);
-        copy.components.ForEach(c => (c as MonoBehaviour)?.Send("Awake"));
+        Engine.Scripts(copy).ForEach(s => s.Send("Awake"));
         return copy;
     }
 
-    // Takes effect at the end of the frame.
     public static void Destroy(Object obj) => Engine.destroyed.Add(obj);
 }
 
@@ -68,9 +67,6 @@ public class Component : Object
 
 public class MonoBehaviour : Component
 {
-    internal bool started;
-
-    // Calls the script's method of that name, private ones too, as the engine does.
     internal void Send(string message, params object[] args) =>
         GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
 }
@@ -86,7 +82,6 @@ public class Rigidbody2D : Component
     public void MovePosition(Vector2 position) => transform.position = position;
 }
 
-// A circle around its object's position.
 public class Collider2D : Component
 {
     public float radius = 0.5f;
@@ -108,16 +103,8 @@ public class AudioSource : Component
     public float volume;
 }
 
-public struct Vector2
+public record struct Vector2(float x, float y)
 {
-    public float x, y;
-
-    public Vector2(float x, float y)
-    {
-        this.x = x;
-        this.y = y;
-    }
-
     public float sqrMagnitude => x * x + y * y;
     public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
     public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
@@ -132,7 +119,7 @@ public enum Color { white, red }
 
 public enum KeyCode { None, Escape }
 
-// Holds what the example feeds for the frame; a key is down for one frame.
+// What the example feeds for the frame.
 public static class Input
 {
     public static float horizontal, vertical;
@@ -148,29 +135,16 @@ public static class Time
     public static float deltaTime => fixedDeltaTime * timeScale;
 }
 
-// Keeps its ints in a file, so they outlive the run.
 public static class PlayerPrefs
 {
-    public static string path = "PlayerPrefs.txt";
-
-    static Dictionary<string, int> Load() => File.Exists(path)
-        ? File.ReadAllLines(path).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
-        : new();
-
-    public static int GetInt(string key) => Load().GetValueOrDefault(key);
-
-    public static void SetInt(string key, int value)
-    {
-        var prefs = Load();
-        prefs[key] = value;
-        File.WriteAllLines(path, prefs.Select(p => p.Key + "=" + p.Value));
-    }
+    public static string path = "PlayerPrefs";
+    public static int GetInt(string key) => File.Exists(path + key) ? int.Parse(File.ReadAllText(path + key)) : 0;
+    public static void SetInt(string key, int value) => File.WriteAllText(path + key, value.ToString());
 }
 
 public static class Random
 {
-    static System.Random random = new();
-    public static int Range(int min, int max) => random.Next(min, max);
+    public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 }
 
 public static class Debug
@@ -184,65 +158,44 @@ public static class Application
     public static void Quit() => quit = true;
 }
 
-// The engine's loop: the scene, its frames and its trigger pass.
 public static class Engine
 {
     public static List<GameObject> scene = new();
     public static Action<string> build;
     internal static List<Object> destroyed = new();
     static HashSet<(Collider2D, Collider2D)> touching = new();
+    static HashSet<MonoBehaviour> started = new();
 
     internal static IEnumerable<GameObject> Live() => scene.Where(o => o.activeSelf);
-    static List<MonoBehaviour> Scripts() => Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-
-    static void Send(string message) => Scripts().ForEach(s => s.Send(message));
+    internal static List<MonoBehaviour> Scripts(GameObject o) => o.components.OfType<MonoBehaviour>().ToList();
+    static void Send(string message) => Live().SelectMany(Scripts).ToList().ForEach(s => s.Send(message));
 
     public static void Frame()
     {
-        foreach (var script in Scripts().Where(s => !s.started))
-        {
-            script.started = true;
-            script.Send("Start");
-        }
+        Live().SelectMany(Scripts).Where(started.Add).ToList().ForEach(s => s.Send("Start"));
         if (Time.timeScale > 0)
         {
             Send("FixedUpdate");
-            Triggers();
+            var colliders = Live().SelectMany(o => o.components.OfType<Collider2D>()).ToList();
+            var now = colliders.SelectMany(a => colliders.Where(b => a != b && MathF.Sqrt((a.transform.position + b.transform.position * -1).sqrMagnitude) < a.radius + b.radius).Select(b => (a, b))).ToHashSet();
+            foreach (var (a, b) in now.Except(touching))
+                Scripts(a.gameObject).ForEach(s => s.Send("OnTriggerEnter2D", b));
+            foreach (var (a, b) in touching.Except(now))
+                Scripts(a.gameObject).ForEach(s => s.Send("OnTriggerExit2D", b));
+            touching = now;
         }
         Send("Update");
         Send("LateUpdate");
-        foreach (var obj in destroyed)
-        {
-            if (obj is Component component)
-                component.gameObject.components.Remove(component);
-            else
-                scene.Remove((GameObject)obj);
-        }
+        scene.RemoveAll(destroyed.Contains);
+        scene.ForEach(o => o.components.RemoveAll(destroyed.Contains));
         destroyed.Clear();
         Input.down = KeyCode.None;
-        if (SceneManager.next >= 0)
-        {
-            scene.Clear();
-            touching.Clear();
-            SceneManager.active.buildIndex = SceneManager.next;
-            SceneManager.next = -1;
-            build(SceneManager.names[SceneManager.active.buildIndex]);
-        }
-    }
-
-    // Each collider hears of each other one that begins or stops overlapping it.
-    static void Triggers()
-    {
-        var colliders = Live().SelectMany(o => o.components.OfType<Collider2D>()).ToList();
-        var now = new HashSet<(Collider2D, Collider2D)>();
-        foreach (var a in colliders)
-            foreach (var b in colliders)
-                if (a != b && (a.transform.position + b.transform.position * -1).sqrMagnitude < (a.radius + b.radius) * (a.radius + b.radius))
-                    now.Add((a, b));
-        foreach (var (a, b) in now.Except(touching))
-            a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(s => s.Send("OnTriggerEnter2D", b));
-        foreach (var (a, b) in touching.Except(now))
-            a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(s => s.Send("OnTriggerExit2D", b));
-        touching = now;
+        if (SceneManager.next < 0)
+            return;
+        scene.Clear();
+        touching.Clear();
+        SceneManager.active = new(SceneManager.next);
+        SceneManager.next = -1;
+        build(SceneManager.names[SceneManager.active.buildIndex]);
     }
 }
