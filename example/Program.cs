@@ -53,9 +53,7 @@ public static class Program
     {
         if (scene == "Menu")
         {
-            var menu = Add<MenuButtons>("MenuButtons");
-            Add<Button>("Play").onClick = menu.Play;
-            Add<Button>("Exit").onClick = menu.Exit;
+            Wire(Add<MenuButtons>("MenuButtons"), "Play", "Exit");
             return;
         }
         var canvas = new GameObject("Canvas");
@@ -64,10 +62,10 @@ public static class Program
         var arrow = new GameObject("Arrow");
         pause.activeSelf = defeat.activeSelf = arrow.activeSelf = false;
         Set(canvas.AddComponent<Timer>(), "timer", Add<TextMeshProUGUI>("TimerText"));
-        var buttons = Set(canvas.AddComponent<ButtonManager>(), "PausePanel", pause, "DefeatPanel", defeat);
-        foreach (var name in new[] { "Pause", "Continue", "Restart", "Menu" })
-            Add<Button>(name).onClick = () => buttons.Send(name);
-        Set(Add<GameBehavior>("GameManager"), "Sc", Add<TextMeshProUGUI>("Score"), "HigSc", Add<TextMeshProUGUI>("Record"),
+        Wire(Set(canvas.AddComponent<ButtonManager>(), "PausePanel", pause, "DefeatPanel", defeat), "Pause", "Continue", "Restart", "Menu");
+        var score = Add<TextMeshProUGUI>("Score");
+        score.text = "Счёт:  0";
+        Set(Add<GameBehavior>("GameManager"), "Sc", score, "HigSc", Add<TextMeshProUGUI>("Record"),
             "MusicGame", Add<AudioSource>("Music"), "DefeatGame", Add<AudioSource>("DefeatMusic"), "pauseMenu", pause, "DefeatMenu", defeat);
 
         var player = new GameObject("Player") { tag = "Player" };
@@ -92,6 +90,12 @@ public static class Program
         var o = new GameObject(name);
         o.transform.position = new Vector2(x, y);
         return o.GetComponent<T>() ?? o.AddComponent<T>();
+    }
+
+    static void Wire(MonoBehaviour script, params string[] methods)
+    {
+        foreach (var method in methods)
+            Add<Button>(method).onClick = () => script.Send(method);
     }
 
     // Sets private [SerializeField] fields by name, as the engine's loader does.

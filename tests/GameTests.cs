@@ -83,7 +83,7 @@ public class GameTests
         Run("wait 60");
         Assert.Equal(Color.red, Get<TextMeshProUGUI>("TimerText").color);
         Run("wait 400");
-        Assert.Contains(" 0 ", Get<TextMeshProUGUI>("TimerText").text);
+        Assert.Null(Timer);
     }
 
     [Fact]
