@@ -194,6 +194,7 @@ public static class Engine
             return;
         scene.Clear();
         touching.Clear();
+        started.Clear();
         SceneManager.active = new(SceneManager.next);
         SceneManager.next = -1;
         build(SceneManager.names[SceneManager.active.buildIndex]);
