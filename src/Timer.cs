@@ -29,7 +29,7 @@ public class Timer : MonoBehaviour
         if (Gametime >= 1)
         {
             LifeTime -= 1;
-            Gametime = 0;
+            Gametime -= 1;
         }
         if (LifeTime <= 5)
         {

@@ -82,7 +82,7 @@ public class GameTests
         Timer.SetTime = 6;
         Run("wait 60");
         Assert.Equal(Color.red, Get<TextMeshProUGUI>("TimerText").color);
-        Run("wait 400");
+        Run("wait 244");
         Assert.Null(Timer);
     }
 
