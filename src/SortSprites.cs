@@ -17,7 +17,7 @@ public class SortSprites : MonoBehaviour
     {
         // Lower objects get a higher order and draw in front; y = 2.5 with offset 0.19 gives
         // (int)(-2.31) = -2.
-        render.sortingOrder = (int)(SortLayerOrderBase - transform.position.y + offset); ;
+        render.sortingOrder = (int)(SortLayerOrderBase - transform.position.y + offset);
 
         // Static sprites are sorted once, then this component removes itself.
         if (Static)

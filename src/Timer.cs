@@ -18,7 +18,7 @@ public class Timer : MonoBehaviour
         timer.text = "До  взрыва  осталось" + "  " + LifeTime + "  " + "сек";
         // Counts real frame time and takes one whole second off LifeTime each time a second
         // accumulates.
-        Gametime += 1 * Time.deltaTime;
+        Gametime += Time.deltaTime;
 
         if (LifeTime == 0)
         {
