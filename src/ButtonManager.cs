@@ -23,7 +23,7 @@ public class ButtonManager : MonoBehaviour
         }
         // Exact equality works because Timer only subtracts whole seconds from a whole starting
         // value.
-        if (time.SetTime == 0)
+        if (time.Seconds == 0)
         {
             DefeatPanel.SetActive(true);
         }

@@ -39,7 +39,7 @@ public class Movement : MonoBehaviour
                 Destroy(other.gameObject);
             gameMan.Score += 100;
             Debug.Log("Collected!");
-                time.SetTime += 5;
+                time.Seconds += 5;
             }
     }
 

@@ -8,7 +8,7 @@ public class Timer : MonoBehaviour
 
     private float Gametime;
 
-    public float SetTime
+    public float Seconds
     {
         get { return LifeTime; }
         set { LifeTime = value; }

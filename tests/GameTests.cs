@@ -61,7 +61,7 @@ public class GameTests
         Collect();
         Run("wait 1");
         Assert.Equal("Счёт:  100", Get<TextMeshProUGUI>("Score").text);
-        Assert.Equal(65, Timer.SetTime);
+        Assert.Equal(65, Timer.Seconds);
         Assert.NotNull(FindWithTag("Bomb"));
     }
 
@@ -78,8 +78,8 @@ public class GameTests
     public void TimerCountsDownTurnsRedAndStopsAtZero()
     {
         Run("wait 50");
-        Assert.Equal(59, Timer.SetTime);
-        Timer.SetTime = 6;
+        Assert.Equal(59, Timer.Seconds);
+        Timer.Seconds = 6;
         Run("wait 60");
         Assert.Equal(Color.red, Get<TextMeshProUGUI>("TimerText").color);
         Run("wait 244");
@@ -89,7 +89,7 @@ public class GameTests
     [Fact]
     public void AtZeroTheDefeatPanelShowsAndTheGameFreezes()
     {
-        Timer.SetTime = 1;
+        Timer.Seconds = 1;
         Run("wait 60", "move 1 0 10");
         Assert.NotNull(Find("DefeatPanel"));
         Assert.Equal(0, Player.position.x);
@@ -100,10 +100,10 @@ public class GameTests
     {
         Run("esc", "wait 60");
         Assert.NotNull(Find("PausePanel"));
-        Assert.Equal(60, Timer.SetTime);
+        Assert.Equal(60, Timer.Seconds);
         Run("esc", "click Pause", "click Continue", "wait 60");
         Assert.Null(Find("PausePanel"));
-        Assert.Equal(59, Timer.SetTime);
+        Assert.Equal(59, Timer.Seconds);
     }
 
     [Fact]
@@ -111,7 +111,7 @@ public class GameTests
     {
         Collect();
         Run("click Pause", "click Restart", "wait 1");
-        Assert.Equal(60, Timer.SetTime);
+        Assert.Equal(60, Timer.Seconds);
         Assert.Equal(0, Get<GameBehavior>("GameManager").Score);
     }
 
@@ -138,7 +138,7 @@ public class GameTests
         Assert.Equal(0.3f, Get<AudioSource>("Music").volume);
         Run("esc");
         Assert.Equal(0.1f, Get<AudioSource>("Music").volume);
-        Timer.SetTime = 1;
+        Timer.Seconds = 1;
         Run("esc", "wait 60");
         Assert.Equal(0, Get<AudioSource>("Music").volume);
         Assert.Equal(0.3f, Get<AudioSource>("DefeatMusic").volume);
