@@ -5,7 +5,7 @@ public class Movement : MonoBehaviour
 {
     [SerializeField] private Animator anim;
     [SerializeField] private float speed = 4f;
-    private Vector2 Vector;
+    private Vector2 movement;
     private Rigidbody2D rigitbody;
     private Timer time;
     private GameBehavior gameMan;
@@ -22,12 +22,12 @@ public class Movement : MonoBehaviour
     /// </summary>
     private void Update()
     { 
-        Vector.x = Input.GetAxisRaw("Horizontal");
-        Vector.y = Input.GetAxisRaw("Vertical");
+        movement.x = Input.GetAxisRaw("Horizontal");
+        movement.y = Input.GetAxisRaw("Vertical");
 
-        anim.SetFloat("Horizontal", Vector.x);
-        anim.SetFloat("Vertical", Vector.y);
-        anim.SetFloat("Speed", Vector.sqrMagnitude);
+        anim.SetFloat("Horizontal", movement.x);
+        anim.SetFloat("Vertical", movement.y);
+        anim.SetFloat("Speed", movement.sqrMagnitude);
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -47,6 +47,6 @@ public class Movement : MonoBehaviour
     {
         // Movement goes through MovePosition in FixedUpdate so the physics body still collides
         // while moving.
-        rigitbody.MovePosition(rigitbody.position + Vector * speed * Time.fixedDeltaTime);
+        rigitbody.MovePosition(rigitbody.position + movement * speed * Time.fixedDeltaTime);
     }
 }
